@@ -60,9 +60,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         Debug.Log("Selected" + selectedLevel_Prefs);
         if (selectedLevel_Prefs <= totalLevels.Length)
         {
-            // Passes the raw level number as the index, so level 1 activates totalLevels[1], not
-            // [0]. The guard above lets selectedLevel == totalLevels.Length through, which is one
-            // past the last element.
+            // Level numbers count from 1, so the guard lets the last level through.
             loadNextLevel(PlayerPrefs.GetInt(GameConstants.selectedPref, 0));
         }
         StartCoroutine(loadScreenDisplay());
@@ -130,12 +128,10 @@ public class Gameplay_Script_Handler : MonoBehaviour
         {
             SoundManager_Script._instance.buttonClickSound();
         }
-        ConsoliGSSUtills.logScreen("User Rated from Gameplay");
+        ConsoliPELDERIXUtills.logScreen("User Rated from Gameplay");
         Application.OpenURL(ConsoliAds.Instance.RateUsURL());
-        // Opens the rating page and then goes on to the normal completion flow;
-        // level_complete_or_fail_event is already set by then, so that call does nothing once the
-        // level has ended.
-        level_complete_dailoug();
+        // Opens the rating page and then goes on to the coin screen, as not_now_rate does.
+        not_now_rate();
     }
 
     public void dislike()
@@ -144,8 +140,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
         {
             SoundManager_Script._instance.buttonClickSound();
         }
-        ConsoliGSSUtills.logScreen("User Rated from Main Menu DislikeButton");
-        ConsoliGSSUtills.sendFeedbackEmail();
+        ConsoliPELDERIXUtills.logScreen("User Rated from Main Menu DislikeButton");
+        ConsoliPELDERIXUtills.sendFeedbackEmail();
         rate_us_dialoug.SetActive(false);
     }
 
@@ -299,7 +295,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             SoundManager_Script._instance.gp_Sound_Stop();
         }
         Debug.Log("Interstitial Call Sent Now Show Ad = Pause Interstitial");
-        ConsoliGSSUtills.showAd(3);
+        ConsoliPELDERIXUtills.showAd(3);
         // Records which controls were showing so resume can restore only that one after
         // show_all_game_play_buttons turns everything on.
         if (joystick.activeInHierarchy)
@@ -375,7 +371,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         // the same scene do nothing.
         if (!level_complete_or_fail_event)
         {
-            ConsoliGSSUtills.logScreen("User Failed LevelNo : " + selectedLevel_Prefs);
+            ConsoliPELDERIXUtills.logScreen("User Failed LevelNo : " + selectedLevel_Prefs);
             level_complete_or_fail_event = true;
             if (SoundManager_Script._instance != null)
             {
@@ -395,7 +391,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         if (!level_complete_or_fail_event)
         {
             level_complete_or_fail_event = true;
-            ConsoliGSSUtills.logScreen("User Completed LevelNo : " + selectedLevel_Prefs);
+            ConsoliPELDERIXUtills.logScreen("User Completed LevelNo : " + selectedLevel_Prefs);
             GameConstants.addCoins();
             // Unlocks the next level only when the level just beaten is the highest unlocked one;
             // replaying an earlier level leaves the count alone. Level 3 of 3 unlocked gives 4.
@@ -449,11 +445,11 @@ public class Gameplay_Script_Handler : MonoBehaviour
     }
 
     /// <summary>
-    /// levelNumber is used as a direct array index.
+    /// levelNumber counts from 1, so level 1 is totalLevels[0].
     /// </summary>
     void loadNextLevel(int levelNumber)
     {
-        totalLevels[levelNumber].SetActive(true);
+        totalLevels[levelNumber - 1].SetActive(true);
     }
 
     void showAds()
@@ -463,7 +459,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             displayAdsOnce = true;
             PlayerPrefs.SetInt("ChartBoastPart", 1);
             Debug.Log("Interstitial Call Sent Now Show Ad = Gameplay(Fail/Complete) Interstitial");
-            ConsoliGSSUtills.showAd(2);
+            ConsoliPELDERIXUtills.showAd(2);
         }
     }
 }

@@ -497,6 +497,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         // Closing driver selection hides every driver before car selection shows car 0.
         driverSelection(false);
         level_selection.SetActive(false);
+        inLevelSelection = false;
         carSelection(true);
     }
 
