@@ -4,7 +4,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex;
-        public string name;
     }
 
     public static class SceneManager
