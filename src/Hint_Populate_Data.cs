@@ -18,8 +18,8 @@ public class Hint_Populate_Data : MonoBehaviour {
 	}
 
 	IEnumerator showHint () {
-		// A repeat of the last hint is thrown away and drawn again in a new coroutine with no
-		// wait. With one hint, that always repeats and restarts endlessly within the frame.
+		// A repeat of the last hint is thrown away and drawn again in a new coroutine on the next
+		// frame, so one hint stays shown.
 		display_hintNumber = UnityEngine.Random.Range(0, hint_data.Length);
 		if (display_hintNumber != previousHint) {
 			GetComponent<Text>().text = "Hint: " + hint_data[display_hintNumber];
@@ -29,6 +29,7 @@ public class Hint_Populate_Data : MonoBehaviour {
 			// more coroutine that keeps going until this object is stopped.
 			StartCoroutine(showHint());
 		} else {
+			yield return null;
 			StartCoroutine(showHint());
 		}
 	}

@@ -533,7 +533,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
                     QualitySettings.SetQualityLevel(5, false);
                     QualitySettings.vSyncCount = 0;
                     // Only the high option sets antiAliasing above 0.
-                    QualitySettings.antiAliasing = 1;
+                    QualitySettings.antiAliasing = 2;
                     lowCheck.SetActive(false);
                     mediumCheck.SetActive(false);
                     highCheck.SetActive(true);

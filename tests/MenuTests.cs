@@ -34,6 +34,12 @@ public class MenuTests : Play
         Assert.Null(Active("LoadingScreen"));
         // The ad is shown once per arming.
         Assert.Equal(0, Count(Do("click playButton", "click backButton"), "Ad: interstitial (scene 1)"));
+        // A single hint always repeats; it stays shown and is drawn again on later frames.
+        GameObject one = new GameObject("OneHint");
+        one.AddComponent<Text>();
+        one.AddComponent<Hint_Populate_Data>().hint_data = new[] { "Park." };
+        Do("wait 3");
+        Assert.Equal("Hint: Park.", TextOf("OneHint"));
     }
 
     [Fact]
