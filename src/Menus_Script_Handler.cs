@@ -188,26 +188,26 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         }
     }
 
-    public void aboutUsDialoug(bool temp)
+    public void aboutUsDialoug(bool show)
     {
         SoundManager_Script._instance.buttonClickSound();
-        if (temp)
+        if (show)
         {
             aboutUs_Dialoug.SetActive(true);
         }
-        else if (!temp)
+        else if (!show)
         {
             aboutUs_Dialoug.SetActive(false);
         }
     }
-    public void settingsDialoug(bool temp)
+    public void settingsDialoug(bool show)
     {
         SoundManager_Script._instance.buttonClickSound();
-        if (temp)
+        if (show)
         {
             settings_Dialoug.SetActive(true);
         }
-        else if (!temp)
+        else if (!show)
         {
             settings_Dialoug.SetActive(false);
         }
@@ -215,19 +215,19 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 
     #region
     //carSelection() function shows all the cars in the general array
-    public void carSelection(bool temp)
+    public void carSelection(bool show)
     {
         SoundManager_Script._instance.buttonClickSound();
-        carSelectionScreen.SetActive(temp);
-        carSelectionObj.SetActive(temp);
-        inCarSelection = temp;
+        carSelectionScreen.SetActive(show);
+        carSelectionObj.SetActive(show);
+        inCarSelection = show;
         // The car and driver screens are exclusive: opening one closes the other.
-        inDriverSelection = !temp;
-        driverSelectionScreen.SetActive(!temp);
-        driverSelectionObj.SetActive(!temp);
+        inDriverSelection = !show;
+        driverSelectionScreen.SetActive(!show);
+        driverSelectionObj.SetActive(!show);
         // The next button is always re-enabled; this assumes more than one car exists.
         nextCarBtn.SetActive(true);
-        if (temp)
+        if (show)
         {
             cars[0].SetActive(true);
             carNumber = 0;
@@ -244,20 +244,20 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         }
     }
     //driverSelection() function shows all the drivers in general array for drivers
-    public void driverSelection(bool temp)
+    public void driverSelection(bool show)
     {
         SoundManager_Script._instance.buttonClickSound();
-        driverSelectionScreen.SetActive(temp);
-        driverSelectionObj.SetActive(temp);
-        inDriverSelection = temp;
+        driverSelectionScreen.SetActive(show);
+        driverSelectionObj.SetActive(show);
+        inDriverSelection = show;
         // Driver selection and level selection are exclusive; closing driver selection hides every
         // driver and the locked icon.
-        inLevelSelection = !temp;
+        inLevelSelection = !show;
         nextDriverBtn.SetActive(true);
 
         //these lines active states of the level selection and driver selection according to the bools
-        level_selection.SetActive(!temp);
-        if (temp)
+        level_selection.SetActive(!show);
+        if (show)
         {
             drivers[0].SetActive(true);
             driverNumber = 0;
@@ -501,10 +501,10 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         carSelection(true);
     }
 
-    public void changeQuality_Settings(int temp)
+    public void changeQuality_Settings(int option)
     {
         SoundManager_Script._instance.buttonClickSound();
-        switch (temp)
+        switch (option)
         {
             case 1:
                 {

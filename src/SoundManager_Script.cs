@@ -61,17 +61,17 @@ public class SoundManager_Script : MonoBehaviour {
     }
 
     //set volume slider value
-    public void set_AudioListinerVolume(float temp)
+    public void set_AudioListinerVolume(float volume)
     {
         // Setting the slider value can raise its onValueChanged, which may in turn call
         // changeVolume.
-        volumeSilder.value = temp;
+        volumeSilder.value = volume;
     }
 
     // play any audio
-    public void playMusic_Sound(AudioClip temp)
+    public void playMusic_Sound(AudioClip clip)
     {
-        transform.GetChild(0).GetComponent<AudioSource>().clip = temp;
+        transform.GetChild(0).GetComponent<AudioSource>().clip = clip;
         transform.GetChild(0).GetComponent<AudioSource>().Play();
     }
 
@@ -102,10 +102,10 @@ public class SoundManager_Script : MonoBehaviour {
         transform.GetChild(2).GetComponent<AudioSource>().Play();
 	}
     
-	public void levelFail_Or_CompleteSound(AudioClip temp)
+	public void levelFail_Or_CompleteSound(AudioClip clip)
 	{
         // Level result sounds use child 3 so they are not cut short by button clicks.
-        transform.GetChild(3).GetComponent<AudioSource>().clip = temp;
+        transform.GetChild(3).GetComponent<AudioSource>().clip = clip;
         transform.GetChild(3).GetComponent<AudioSource>().Play();	
 	}
 
