@@ -41,10 +41,10 @@ public class LevelHandler : MonoBehaviour
                 drivers[a].transform.GetChild(1).gameObject.SetActive(false);
             }
         }
-        StartCoroutine(abc());
+        StartCoroutine(logDriverCountLater());
     }
 
-    IEnumerator abc()
+    IEnumerator logDriverCountLater()
     {
         yield return new WaitForSeconds(1);
         Debug.Log(drivers.Length + " = drivers.Length in coroutine");
