@@ -58,8 +58,7 @@ namespace Unity.IO.Compression
             output.WriteUInt16(len);
 
             // NLEN is the ones' complement of LEN, e.g. LEN 0x0005 gives 0xFFFA.
-            ushort ilen = (ushort)~len;
-            output.WriteUInt16(ilen);
+            output.WriteUInt16((ushort)~len);
         }
 	}
 }
