@@ -42,7 +42,7 @@ public static class Game
                 if (arg == "escape") Engine.PressKey(KeyCode.Escape);
                 break;
             case "wait":
-                int frames = (int)Math.Round(Number(arg) / 0.02f);
+                int frames = (int)Math.Round(Number(arg) / Time.fixedDeltaTime);
                 for (int i = 1; i < frames; i++) Engine.Frame();
                 break;
             case "slide":

@@ -204,7 +204,7 @@ namespace UnityEngine
     {
         internal static double exactTime;
         public static float timeScale = 1f;
-        public static float deltaTime { get { return 0.02f * timeScale; } }
+        public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float time { get { return (float)exactTime; } }
     }
