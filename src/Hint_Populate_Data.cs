@@ -25,8 +25,8 @@ public class Hint_Populate_Data : MonoBehaviour {
 			GetComponent<Text>().text = "Hint: " + hint_data[display_hintNumber];
 			previousHint = display_hintNumber;
 			yield return new WaitForSeconds(2f);
-			// Each shown hint starts a new coroutine instead of looping, so each hint adds one
-			// more coroutine that keeps going until this object is stopped.
+			// Each shown hint starts a new coroutine instead of looping; this one then ends, so one
+			// keeps going until this object is stopped.
 			StartCoroutine(showHint());
 		} else {
 			yield return null;
